@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Together;
@@ -18,7 +19,13 @@ public class GameTests
 
     static bool Shown(string name) => Game.Find(name).activeSelf;
 
+    static Material Material(string name) => Game.Find(name).GetComponent<Renderer>().material;
+
     int Count(string text) => log.ToString().Split(text).Length - 1;
+
+    string Clips() => string.Concat(log.ToString().Split('\n').Where(l => l.Contains(" plays ") && !l.StartsWith("BGM")).Select(l => "," + l.Split(' ').Last()));
+
+    static void Select(int x, int y) => Play($"touch 0 Began {x} {y}", $"touch 0 Ended {x} {y}");
 
     static void Drag(int x, int y, int toX, int toY) => Play($"touch 0 Began {x} {y}", $"touch 0 Moved {toX} {toY - 100}", $"touch 0 Ended {toX} {toY - 100}", "touch 0 Began 100 300", "touch 0 Ended 100 300");
 
@@ -45,25 +52,6 @@ public class GameTests
         audio.BGMPlay("BGM2");
         Assert.Equal(new[] { "Error", "BGM" }, audio.transform.Cast<Transform>().Select(t => t.name));
         Assert.Equal("Error plays Error2\nError plays Error2\nBGM plays BGM1 (loop)\nBGM plays BGM2 (loop)\n", log.ToString());
-    }
-
-    [Fact]
-    public void ZoomStepsBetweenThreeSizesAndTweensTheScale()
-    {
-        Engine.Reset();
-        var box = new GameObject("Box").AddComponent<CommonOperation>();
-        box.scaleVec3 = new[] { Vector3.one * 0.5f, Vector3.one, Vector3.one * 2 };
-        box.currentSize = 1;
-        box.OnZoom(ZoomType.In);
-        box.OnZoom(ZoomType.In);
-        Play("wait 0.2");
-        Assert.Equal(2, box.transform.localScale.x);
-        box.OnZoom(ZoomType.Out);
-        box.OnZoom(ZoomType.Out);
-        box.OnZoom(ZoomType.Out);
-        Play("wait 0.2");
-        Assert.Equal(0.5f, box.transform.localScale.x);
-        Assert.Equal("ZoomIn plays ZoomIn,Error plays Error2,ZoomOut plays Shrink,ZoomOut plays Shrink,Error plays Error2,", log.ToString().Replace("\n", ","));
     }
 
     [Fact]
@@ -99,7 +87,7 @@ public class GameTests
         Pinch(3, false);
         Assert.True(Shown("Page0"));
         Assert.False(Shown("Page2"));
-        Assert.Equal(",ZoomIn,ZoomIn,Error2,Shrink,Shrink,Error2", string.Concat(log.ToString().Split('\n').Where(l => l.Contains("plays") && !l.Contains("BGM")).Select(l => "," + l.Split(' ').Last())));
+        Assert.Equal(",ZoomIn,ZoomIn,Error2,Shrink,Shrink,Error2", Clips());
         Application.identifier = "other";
         SceneManager.LoadScene(0);
         Play("wait 0.1");
@@ -137,5 +125,149 @@ public class GameTests
         Play("wait 0.6");
         Assert.Equal(2, Count("scene 0"));
         Assert.True(Shown("Page0"));
+    }
+
+    [Fact]
+    public void TapPicksAnObjectItFollowsTheFingerAndATapReleasesIt()
+    {
+        Game.Start(1);
+        Select(100, 300);
+        Assert.DoesNotContain("Pickup", log.ToString());
+        Play("touch 0 Began 50 550", "touch 0 Moved 400 200");
+        var tree = Game.Find("Tree");
+        Assert.Contains("Pickup plays Pickup", log.ToString());
+        Assert.NotEqual(0, tree.transform.localRotation.eulerAngles.y);
+        Assert.False(tree.GetComponent<Collider>().enabled);
+        Assert.Equal("(0, 2, 0)", tree.transform.position.ToString());
+        Assert.Equal("(0, 0.1, 0)", Find("TargetCirkle(Clone)").position.ToString());
+        Assert.True(Shown("TargetCirkle(Clone)"));
+        Play("touch 0 Ended 400 200");
+        Select(100, 300);
+        Assert.Contains("Drop plays Drop", log.ToString());
+        Assert.True(tree.GetComponent<Collider>().enabled);
+        Assert.False(Shown("TargetCirkle(Clone)"));
+    }
+
+    [Fact]
+    public void PinchingTheSelectedTreeStepsBetweenThreeSizes()
+    {
+        Game.Start(1);
+        Select(50, 550);
+        Pinch(2, true);
+        Play("wait 0.2");
+        Assert.Equal(1.5f, Find("Tree").localScale.x);
+        Pinch(3, false);
+        Play("wait 0.2");
+        Assert.Equal(0.5f, Find("Tree").localScale.x);
+        Assert.Equal(",Pickup,ZoomIn,Error2,Shrink,Shrink,Error2", Clips());
+    }
+
+    [Fact]
+    public void FingersOnBareGroundTurnAndZoomTheCamera()
+    {
+        Game.Start(1);
+        Play("touch 0 Began 100 300", "touch 0 Moved 130 300", "touch 0 Moved 140 300");
+        Assert.Equal(2, Find("CameraPivot").localRotation.eulerAngles.y);
+        Play("touch 0 Moved 90 300", "touch 0 Moved 60 300");
+        Assert.Equal(358, Find("CameraPivot").localRotation.eulerAngles.y);
+        var camera = Game.Find("MainCamera").GetComponent<Camera>();
+        Pinch(12, false);
+        Assert.InRange(camera.orthographicSize, 7f, 7.1f);
+        Pinch(12, true);
+        Assert.Equal(6, camera.orthographicSize, 3);
+    }
+
+    [Fact]
+    public void CloudWindFollowsItsSizeAndTheLargestFlattensTheSand()
+    {
+        Game.Start(1);
+        Select(250, 550);
+        Pinch(1, true);
+        var wind = Game.Find("Wind").GetComponent<ParticleSystem>();
+        Assert.Equal((7f, 7f), (wind.startSpeed, wind.rateOverTime));
+        Play("wait 8");
+        Assert.Equal(0, Find("SandHeap1").localScale.y, 3);
+        Pinch(1, false);
+        Assert.Equal((5f, 4f), (wind.startSpeed, wind.rateOverTime));
+    }
+
+    [Fact]
+    public void GeneratorLidOpensAtTheLargestSizeAndClosesBelowIt()
+    {
+        Game.Start(1);
+        Select(650, 550);
+        Pinch(1, true);
+        Assert.True(Shown("GeneratorOpenLid"));
+        Assert.False(Shown("GeneratorCloseLid"));
+        Pinch(1, false);
+        Assert.False(Shown("GeneratorOpenLid"));
+        Assert.True(Shown("GeneratorCloseLid"));
+        Assert.Equal(",Pickup,ChestOpen,ZoomIn,ChestClose,Shrink", Clips());
+    }
+
+    [Fact]
+    public void MoonScalesSeaAndShipAndItsLargestSizeShowsTheCharge()
+    {
+        Game.Start(1);
+        Select(350, 550);
+        Pinch(1, true);
+        Play("wait 0.2");
+        Assert.Equal(1.2f, Find("Sea").localScale.x, 3);
+        Assert.Equal(1.5f, Find("Ship").localScale.x, 3);
+        Assert.True(Shown("Charge1"));
+    }
+
+    [Fact]
+    public void PalmtreeShrunkToTheSmallestDriesTheWaterOnce()
+    {
+        Game.Start(1);
+        Select(450, 550);
+        Pinch(1, false);
+        Play("wait 4");
+        Assert.Equal(0.6f, Find("PalmLeaves").localScale.x, 3);
+        Assert.Equal(1.7f, Find("Water").position.y, 3);
+        Pinch(1, true);
+        Pinch(1, false);
+        Assert.Equal(1, Count("Vapour plays"));
+        Assert.Equal(1, Count("SizzlingWater plays"));
+    }
+
+    [Fact]
+    public void ChestOpensOnceAndShowsItsTreasureAboveIt()
+    {
+        Game.Start(1);
+        Select(550, 550);
+        Pinch(1, true);
+        Assert.True(Shown("ChestOpenLid"));
+        Assert.True(Shown("Treasure"));
+        Assert.Equal("(3, 3, 5)", Find("Treasure").position.ToString());
+        Pinch(1, false);
+        Pinch(1, true);
+        Assert.False(Shown("ChestOpenLid"));
+        Assert.True(Shown("ChestCloseLid"));
+    }
+
+    [Fact]
+    public void SunSizesChangeTheSeasonAndWinterBesideALargeTreeShowsTheNest()
+    {
+        string Season() => string.Join(" ", new[] { "Spring", "Autumn", "Winter", "Petals", "FallingLeaves", "Snowfall", "Leaves", "BirdNest", "Charge2" }.Where(Shown))
+            + $" {Material("Terrain").mainTexture.name} {Material("Floor").colors["_Color"]} {Material("LeavesMesh").colors.GetValueOrDefault("_Color")} {Find("GroundCube").position.y:0.#}";
+        Game.Start(1);
+        Select(50, 550);
+        Pinch(1, true);
+        Select(100, 300);
+        Select(150, 550);
+        Pinch(1, true);
+        Play("wait 2");
+        Assert.Equal("Autumn FallingLeaves Leaves FallenLeaves (0.45, 0.34, 0.22) (0, 0, 0) -1.7", Season());
+        Pinch(1, true);
+        Play("wait 2");
+        Assert.Equal("Spring Petals Leaves Grass (0.4, 0.4, 0.31) (1, 1, 1) 0", Season());
+        Pinch(1, false);
+        Play("wait 2");
+        Assert.Equal("Autumn FallingLeaves Leaves FallenLeaves (0.45, 0.34, 0.22) (1, 0.42, 0) -1.7", Season());
+        Pinch(1, false);
+        Play("wait 2");
+        Assert.Equal("Winter Snowfall BirdNest Charge2 Snow (0.57, 0.57, 0.57) (1, 0.42, 0) 0", Season());
     }
 }
