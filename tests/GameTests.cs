@@ -270,4 +270,65 @@ public class GameTests
         Play("wait 2");
         Assert.Equal("Winter Snowfall BirdNest Charge2 Snow (0.57, 0.57, 0.57) (1, 0.42, 0) 0", Season());
     }
+
+    [Fact]
+    public void StoneRaisesThePyramidOnlyAtTheTakenSize()
+    {
+        Game.Start(1);
+        Drag(350, 450, 350, 350);
+        Assert.Null(Find("Stone").parent);
+        Select(350, 350);
+        Pinch(1, true);
+        Play("touch 0 Began 100 300", "touch 0 Ended 100 300", "wait 1");
+        Assert.Equal(Find("PyramidSite"), Find("Stone").parent);
+        Assert.Equal("(-1, 1, 1)", Find("Stone").position.ToString());
+        Assert.Null(Game.Find("Stone").GetComponent<Operation>());
+        Assert.Null(Game.Find("PyramidSite").GetComponent<Trigger>());
+        Assert.Equal(2.3f, Find("Pyramid").position.y, 3);
+        Assert.Equal(1, Count("Correct plays CorrectSound"));
+    }
+
+    [Fact]
+    public void ThreeBatteriesStartTheGeneratorWhichThenNoLongerResizes()
+    {
+        Game.Start(1);
+        Drag(50, 450, 50, 350);
+        Drag(150, 450, 150, 350);
+        Assert.DoesNotContain("Generator plays", log.ToString());
+        Drag(250, 450, 250, 350);
+        Assert.Equal(3, Count("Correct plays CorrectSound"));
+        Assert.Contains("Generator plays Generator", log.ToString());
+        Play("wait 2");
+        Assert.Equal(-2, Find("StoneCube").position.y, 3);
+        Assert.NotEqual(1, Find("GeneratorBattery").localScale.x);
+        Select(650, 550);
+        Pinch(1, true);
+        Assert.DoesNotContain("ZoomIn", log.ToString());
+        Assert.False(Shown("GeneratorOpenLid"));
+    }
+
+    [Fact]
+    public void SheepOnTheMeadowShowsTheFlowers()
+    {
+        Game.Start(1);
+        Drag(750, 550, 550, 350);
+        Assert.True(Shown("Flowers"));
+        Assert.Contains("CorrectSound plays CorrectSound", log.ToString());
+    }
+
+    [Fact]
+    public void SnowballMeltsInTheFireAndLeavesTheCharge()
+    {
+        Game.Start(1);
+        Drag(450, 450, 450, 350);
+        var snowball = Game.Find("Snowball");
+        Assert.True(Shown("Charge3"));
+        Assert.Equal("(1, 2, 1)", Find("Charge3").position.ToString());
+        Assert.Null(snowball.GetComponent<Collider>());
+        Assert.Null(snowball.GetComponent<Rigidbody>());
+        Assert.Null(snowball.GetComponent<Operation>());
+        Assert.Contains("SizzlingWater plays SizzlingWater", log.ToString());
+        Play("wait 5");
+        Assert.Equal(0, snowball.transform.localScale.x, 3);
+    }
 }
