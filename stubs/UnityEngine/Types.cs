@@ -59,14 +59,13 @@ public struct Quaternion
 
 public struct Color
 {
-    public float r, g, b, a;
+    public float r, g, b;
 
     public Color(float r, float g, float b)
     {
         this.r = r;
         this.g = g;
         this.b = b;
-        a = 1;
     }
 
     public override string ToString() => $"({r:0.##}, {g:0.##}, {b:0.##})";
