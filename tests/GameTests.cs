@@ -27,7 +27,11 @@ public class GameTests
 
     static void Select(int x, int y) => Play($"touch 0 Began {x} {y}", $"touch 0 Ended {x} {y}");
 
-    static void Drag(int x, int y, int toX, int toY) => Play($"touch 0 Began {x} {y}", $"touch 0 Moved {toX} {toY - 100}", $"touch 0 Ended {toX} {toY - 100}", "touch 0 Began 100 300", "touch 0 Ended 100 300");
+    static void Drag(int x, int y, int toX, int toY)
+    {
+        Play($"touch 0 Began {x} {y}", $"touch 0 Moved {toX} {toY - 100}", $"touch 0 Ended {toX} {toY - 100}");
+        Select(100, 300);
+    }
 
     static void Pinch(int steps, bool spread)
     {
@@ -279,7 +283,8 @@ public class GameTests
         Assert.Null(Find("Stone").parent);
         Select(350, 350);
         Pinch(1, true);
-        Play("touch 0 Began 100 300", "touch 0 Ended 100 300", "wait 1");
+        Select(100, 300);
+        Play("wait 1");
         Assert.Equal(Find("PyramidSite"), Find("Stone").parent);
         Assert.Equal("(-1, 1, 1)", Find("Stone").position.ToString());
         Assert.Null(Game.Find("Stone").GetComponent<Operation>());
