@@ -33,16 +33,16 @@ public class GameTests
         Select(100, 300);
     }
 
-    static void Pinch(int steps, bool spread)
+    static void Pinch(int steps, bool spread, int finger = 0)
     {
         float distance = spread ? 50 : 400;
-        Play($"touch 0 Began 100 300 1 Began {100 + distance} 300");
+        Play($"touch {finger} Began 100 300 {finger + 1} Began {100 + distance} 300");
         for (int i = 0; i < steps; i++)
         {
             distance = spread ? distance * 2 : distance / 2;
-            Play($"touch 0 Stationary 100 300 1 Moved {100 + distance} 300");
+            Play($"touch {finger} Stationary 100 300 {finger + 1} Moved {100 + distance} 300");
         }
-        Play($"touch 0 Ended 100 300 1 Ended {100 + distance} 300");
+        Play($"touch {finger} Ended 100 300 {finger + 1} Ended {100 + distance} 300");
     }
 
     [Fact]
@@ -86,10 +86,12 @@ public class GameTests
     public void LobbyPinchFlipsPagesOnlyForItsOwnIdentifier()
     {
         Game.Start(0);
-        Pinch(3, true);
+        Pinch(3, true, 1);
         Assert.True(Shown("Page2"));
         Pinch(3, false);
+        Play("touch 0 Began 100 300", "touch 0 Moved 300 300", "touch 0 Ended 300 300");
         Assert.True(Shown("Page0"));
+        Assert.DoesNotContain("Exception", log.ToString());
         Assert.False(Shown("Page2"));
         Assert.Equal(",ZoomIn,ZoomIn,Error2,Shrink,Shrink,Error2", Clips());
         Application.identifier = "other";
@@ -157,7 +159,7 @@ public class GameTests
     {
         Game.Start(1);
         Select(50, 550);
-        Pinch(2, true);
+        Pinch(2, true, 1);
         Play("wait 0.2");
         Assert.Equal(1.5f, Find("Tree").localScale.x);
         Pinch(3, false);

@@ -50,7 +50,7 @@ public class LabbyUIManager :MonoBehaviour {
             }
 
         }
-        else if (touch.phase == TouchPhase.Moved)
+        else if (touch.phase == TouchPhase.Moved && Input.touchCount == 2)
         {
             if (zoomDistance*1.5f < GetDoubleTouchDistance())
             {
@@ -88,7 +88,7 @@ public class LabbyUIManager :MonoBehaviour {
 
     float GetDoubleTouchDistance()
     {
-        return Vector2.Distance(Input.GetTouch(singleTouchIndex).position, Input.GetTouch(doubleTouchIndex).position);
+        return Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
     }
 
     public void OnQuitGame()
