@@ -35,7 +35,7 @@ public class SunOperation : Operation
 
             foreach (Renderer item in terrains)
             {
-                ((MeshRenderer)item).material.mainTexture = terrainTexture[0];
+                item.material.mainTexture = terrainTexture[0];
             }
 
             floorMesh.material.SetColor("_Color", new Color(101 / 255f, 101 / 255f, 79 / 255f));
@@ -78,7 +78,7 @@ public class SunOperation : Operation
 
             foreach (Renderer item in terrains)
             {
-                ((MeshRenderer)item).material.mainTexture = terrainTexture[1];
+                item.material.mainTexture = terrainTexture[1];
             }
 
             floorMesh.material.SetColor("_Color", new Color(114 / 255f, 87 / 255f, 57 / 255f));
@@ -100,7 +100,7 @@ public class SunOperation : Operation
 
                 foreach (Renderer item in terrains)
                 {
-                    ((MeshRenderer)item).material.mainTexture = terrainTexture[2];
+                    item.material.mainTexture = terrainTexture[2];
                 }
 
                 floorMesh.material.SetColor("_Color", new Color(145 / 255f, 145 / 255f, 145 / 255f));
